@@ -22,8 +22,13 @@ namespace FASTER.Cache.Example
         public override T GetFromSlidingCache<T>(string key, string method, bool logException,
             params object[] methodParameters) => (T) Get(key);
         public override bool Remove(string key) => _items.Remove(key);
-        public override bool RemoveContaining(string partialKey) =>
-            _items.Keys.Where(key => key.Contains(partialKey)).ToList().Count(Remove) > 0;
+
+        public override bool RemoveContaining(string partialKey)
+        {
+            var keys = _items.Keys.Where(key => key.Contains(partialKey)).ToList();
+            keys.ForEach(key => _items.Remove(key));
+            return keys.Count > 0;
+        }
     }
 
     /// <summary>
